@@ -235,6 +235,8 @@ public class Cube : MonoBehaviour {
         Material porsmeterial = Resources.Load("objects/Materials/Untitled-1", typeof(Material)) as Material;
         Renderer cubeRenderer = transform.GetComponent<Renderer>();
         cubeRenderer.sharedMaterial = porsmeterial;
+        // breakFadingOut fades the saved material, so it must be the one now on the renderer.
+        cubeMaterialRenderer = cubeRenderer.material;
     }
 
 	public void killPlayer()
