@@ -16,7 +16,7 @@ public class Cube : MonoBehaviour {
 	public GameObject lifeTimeObject;
 	private TextMesh lifeTimeText;
 	public Font timerFont;
-	private Material cubeMaterialRenderer;
+	private Material cubeMaterial;
 	public CubeInfo cubeInfo = new CubeInfo();
     public ParticleSystem bornParticle;
     public ParticleSystem killParticle;
@@ -31,7 +31,7 @@ public class Cube : MonoBehaviour {
     void Start()
     {
         // Save cube material information
-        cubeMaterialRenderer = GetComponent<MeshRenderer>().material;
+        cubeMaterial = GetComponent<MeshRenderer>().material;
 
 		// set text field
 
@@ -112,8 +112,8 @@ public class Cube : MonoBehaviour {
 					// The shader must be switched to a transparent one before alpha is set, or the
 					// zero alpha has no visible effect.
 					GetComponent<MeshRenderer>().material.shader = Shader.Find("Transparent/Diffuse");
-					Material porsmeterial = GetComponent<MeshRenderer>().materials[0];
-					porsmeterial.color = new Color (porsmeterial.color.r, porsmeterial.color.g, porsmeterial.color.b, 0f);
+					Material material = GetComponent<MeshRenderer>().materials[0];
+					material.color = new Color (material.color.r, material.color.g, material.color.b, 0f);
 				}
 			}
 			else
@@ -214,10 +214,10 @@ public class Cube : MonoBehaviour {
 		}
         // Alpha drops by deltaTime over the duration each frame; with a one second duration a
         // fully opaque cube is gone after about one second.
-        cubeMaterialRenderer.color = new Color(cubeMaterialRenderer.color.r, cubeMaterialRenderer.color.g, cubeMaterialRenderer.color.b, cubeMaterialRenderer.color.a - (Time.deltaTime / fadeOutAnimationDuration));
+        cubeMaterial.color = new Color(cubeMaterial.color.r, cubeMaterial.color.g, cubeMaterial.color.b, cubeMaterial.color.a - (Time.deltaTime / fadeOutAnimationDuration));
         // Destroying here ends both the falling and hide animations, so Update stops touching this
         // cube.
-        if (cubeMaterialRenderer.color.a <= 0)
+        if (cubeMaterial.color.a <= 0)
         {
             falling = false;
 			cubeHideAnim = false;
@@ -232,11 +232,11 @@ public class Cube : MonoBehaviour {
             doubleCubeChangeParticle.Play();
         }
         // Loads the material by path from a Resources folder; a missing asset gives null.
-        Material porsmeterial = Resources.Load("objects/Materials/Untitled-1", typeof(Material)) as Material;
+        Material material = Resources.Load("objects/Materials/Untitled-1", typeof(Material)) as Material;
         Renderer cubeRenderer = transform.GetComponent<Renderer>();
-        cubeRenderer.sharedMaterial = porsmeterial;
+        cubeRenderer.sharedMaterial = material;
         // breakFadingOut fades the saved material, so it must be the one now on the renderer.
-        cubeMaterialRenderer = cubeRenderer.material;
+        cubeMaterial = cubeRenderer.material;
     }
 
 	public void killPlayer()
