@@ -159,14 +159,14 @@ public class Cube : MonoBehaviour {
     /// <summary>
     /// Break falling
     /// </summary>
-    public void breakCube(int health)
+    public void breakCube(int damage)
     {
 
         // Damage below current health only subtracts; damage equal to or above it kills the cube,
         // so health never goes negative.
-        if (cubeInfo.health > health)
+        if (cubeInfo.health > damage)
         {
-            cubeInfo.health -= health;
+            cubeInfo.health -= damage;
         }
         else
         {
