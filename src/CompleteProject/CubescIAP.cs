@@ -141,9 +141,9 @@ namespace CompleteProject
             m_StoreExtensionProvider = extensions;
             // Assumes the product exists in the store catalog; if WithID returns null this line
             // throws and the price is never sent.
-            string playitemSadeceTek = m_StoreController.products.WithID(kProductIDNonConsumable).metadata.localizedPriceString;
+            string localizedPrice = m_StoreController.products.WithID(kProductIDNonConsumable).metadata.localizedPriceString;
             // The price string goes to the camera object, which must handle setLocalizedPrice.
-            Camera.main.SendMessage("setLocalizedPrice", playitemSadeceTek);
+            Camera.main.SendMessage("setLocalizedPrice", localizedPrice);
         }
         public void OnInitializeFailed(InitializationFailureReason error)
         {
